@@ -1,0 +1,10 @@
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Adds nothing. All of its behaviour comes from CollisionTriggerTool.
+/// </summary>
+public class ColorPaintTool : CollisionTriggerTool
+{	
+}
