@@ -1,0 +1,16 @@
+// Stand-in for the CenterView UI extension: an item of the centred scroll view.
+// Own plain code written from the game's calls.
+namespace UnityEngine.UI
+{
+    public class CenterViewItem : MonoBehaviour
+    {
+        public bool isSelected;
+        public int selectCount;
+
+        public void Select()
+        {
+            isSelected = true;
+            selectCount++;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the Unity engine (UnityEngine): the [HideInInspector] attribute (inspector metadata, no effect here). Not Unity's code; written from the game's calls.
+using System;
+
+namespace UnityEngine
+{
+    [AttributeUsage(AttributeTargets.All)]
+    public sealed class HideInInspector : Attribute
+    {
+    }
+}
