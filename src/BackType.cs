@@ -1,0 +1,11 @@
+public enum BackType
+{
+    Map,
+    Home,
+    ExitGame,
+    Reset,
+    ClearMouth,
+    ClearEye,
+    ClearPaint,
+    ClearCanvasPaint
+}

@@ -1,0 +1,6 @@
+public enum CanvasPaintType
+{
+    Color,
+    BlusherColor,
+    Sticker
+}

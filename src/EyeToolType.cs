@@ -1,0 +1,6 @@
+public enum EyeToolType
+{
+    Eyelash,
+    Eyelight,
+    Eyeshadow
+}

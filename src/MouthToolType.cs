@@ -1,0 +1,6 @@
+public enum MouthToolType
+{
+    Color,
+    Figure,
+    Style
+}

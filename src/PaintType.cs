@@ -1,0 +1,6 @@
+public enum PaintType
+{
+    Color,
+    Figure,
+    Sticker
+}

@@ -1,0 +1,5 @@
+public enum WindowAnimationType
+{
+    None,
+    ScaleFromCenter
+}
