@@ -1,35 +1,8 @@
-// Stand-in for Spine's SkeletonGraphic (Spine.Unity, a UI skeleton): only plays its
-// AnimationState over frames. Own plain code written from the game's calls.
-using UnityEngine;
-
+// Stand-in for Spine's SkeletonGraphic (Spine.Unity, a UI skeleton): only plays its AnimationState
+// over frames (see SkeletonPlayer). Own plain code written from the game's calls.
 namespace Spine.Unity
 {
-    public class SkeletonGraphic : MonoBehaviour
+    public class SkeletonGraphic : SkeletonPlayer
     {
-        public Spine.AnimationState state;
-
-        public SkeletonGraphic()
-        {
-            state = new Spine.AnimationState { owner = this };
-        }
-
-        // A copy made by Instantiate gets its own state.
-        void Awake()
-        {
-            if (!ReferenceEquals(state.owner, this))
-            {
-                state = new Spine.AnimationState { owner = this };
-            }
-        }
-
-        public Spine.AnimationState AnimationState
-        {
-            get { return state; }
-        }
-
-        void Update()
-        {
-            state.Update(Time.deltaTime);
-        }
     }
 }

@@ -344,10 +344,16 @@ namespace UnityEngine
 
         public static void SetAndroidStatic(string field, object value) => androidStatics[field] = value;
 
-        public static T Find<T>() where T : Object
+        public static T Find<T>() where T : Object => FindFirst<T>(true);
+
+        internal static T FindFirst<T>(bool includeInactive) where T : Object
         {
             foreach (GameObject go in SceneObjects())
             {
+                if (!includeInactive && !go.activeInHierarchy)
+                {
+                    continue;
+                }
                 if (go is T g)
                 {
                     return g;

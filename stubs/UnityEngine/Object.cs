@@ -47,28 +47,7 @@ namespace UnityEngine
             }
         }
 
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            foreach (GameObject go in EngineHost.SceneObjects())
-            {
-                if (!go.activeInHierarchy)
-                {
-                    continue;
-                }
-                if (go is T g)
-                {
-                    return g;
-                }
-                foreach (Component c in go.components)
-                {
-                    if (c is T t)
-                    {
-                        return t;
-                    }
-                }
-            }
-            return null;
-        }
+        public static T FindObjectOfType<T>() where T : Object => EngineHost.FindFirst<T>(false);
 
         public static Object Instantiate(Object original) => Clone(original, null, false, default(Vector3), default(Quaternion));
 
