@@ -3,8 +3,15 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Adds nothing. All of its behaviour comes from CollisionTriggerTool.
+/// Door decoration tool: dropping it on its target opens the decoration popup.
 /// </summary>
 public class ColorPaintTool : CollisionTriggerTool
-{	
+{
+    protected override void OnToolHover(Collider2D[] hoverObjs)
+    {
+        base.OnToolHover(hoverObjs);
+        m_drag.BackPosition();
+        Singleton<PopWindowMgr>.Instance.Open<PaintWindow>(GameConfigs.Paint_Window);
+        removeIndicators();
+    }
 }
