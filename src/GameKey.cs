@@ -32,6 +32,8 @@ public class GameKey : MonoBehaviour {
 			{
 				// Hides the more-games button while the exit dialog is open and shows it again
 				// when it closes.
+				// Taken before the button is hidden: the search skips inactive objects.
+				MoreGameButton shown = hideOne;
 				BackWindow back =	Singleton<PopWindowMgr>.Instance.Open<BackWindow>("BackWindow",WindowAnimationType.ScaleFromCenter,
 					()=>{
 
@@ -43,9 +45,9 @@ public class GameKey : MonoBehaviour {
 
 					},null,()=>{
 
-						if (hideOne)
+						if (shown)
 						{
-							hideOne.gameObject.SetActive(true);
+							shown.gameObject.SetActive(true);
 						}
 
 					}, true);

@@ -25,11 +25,6 @@ public class HelperTests : GameTest
         return Object.FindObjectOfType<AudioManager>().GetComponents<AudioSource>().Any(s => s.isPlaying && s.clip && s.clip.name == clip);
     }
 
-    static void NoException()
-    {
-        Assert.DoesNotContain(EngineHost.Logs, l => l.StartsWith("Exception"));
-    }
-
     [Fact]
     public void WheelTurnsPerSwipeFromInsideItsBoxWrapsAndReloadsIcons()
     {

@@ -34,23 +34,7 @@ public class HomePageTests : GameTest
         }
     }
 
-    // A pop-up prefab with every Button field wired to a button of its own.
-    internal static T Wired<T>(string name) where T : PopWindow => Window<T>(name, w => Buttons(w, w.transform));
-
-    internal static void Buttons(object target, Transform parent)
-    {
-        foreach (FieldInfo f in target.GetType().GetFields())
-        {
-            if (f.FieldType == typeof(Button))
-            {
-                f.SetValue(target, Btn(f.Name, parent));
-            }
-        }
-    }
-
     static AudioSource BgMusic => AudioManager.Instance.GetComponent<AudioSource>();
-
-    static void NoException() => Assert.DoesNotContain(EngineHost.Logs, l => l.StartsWith("Exception"));
 
     [Fact]
     public void PlaySpinsAndLoadsTheStoryThroughLoadingTwoSecondsLater()

@@ -14,20 +14,6 @@ public class MakeUpTests : GameTest
     GirlRoleManager role;
     SpriteRenderer spot;
 
-    // Fills every unset public field as the inspector would: a child object with the field's type, a blank asset.
-    static void Wire(object o, Transform p)
-    {
-        foreach (FieldInfo f in o.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-        {
-            Type t = f.FieldType;
-            object v = f.GetValue(o) != null ? null : t == typeof(Material) ? new Material((Shader)null) : t == typeof(Texture) ? new Texture2D(9, 9)
-                : t == typeof(Sprite) ? Pic(f.Name) : t == typeof(GameObject) ? Go(f.Name, p) : t == typeof(Button) ? Btn(f.Name, p)
-                : t == typeof(Transform) || t == typeof(RectTransform) ? Go(f.Name, p).transform
-                : t.IsSubclassOf(typeof(Component)) ? Go(f.Name, p).AddComponent(t) : null;
-            if (v != null) f.SetValue(o, v);
-        }
-    }
-
     // A toggle carrying an EyeTool/MouthTool (enum: its tab) or an EyeItem/MouthItem/BlusherItem (int: its index).
     static void Opt<T>(Transform p, string name, object v) where T : Component
     {
@@ -153,7 +139,7 @@ public class MakeUpTests : GameTest
         EngineHost.Run(0.7f);
     }
 
-    static void NoException() => Assert.DoesNotContain(EngineHost.Logs, l => l.StartsWith("Exception") || l.Contains("cannot load"));
+    static new void NoException() => Assert.DoesNotContain(EngineHost.Logs, l => l.StartsWith("Exception") || l.Contains("cannot load"));
 
     [Fact]
     public void TheUnlockedLevelIsMadeUpStepByStepAndEndsOnTheMap()

@@ -12,21 +12,6 @@ public class NecklaceTests : GameTest
     NecklaceUI ui;
     readonly Toggle[,] picks = new Toggle[3, 3];
 
-    // Fills every unset public field as the inspector would: a child carrying the field's type.
-    static void Wire(object o, Transform parent)
-    {
-        foreach (FieldInfo f in o.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-        {
-            Type t = f.FieldType;
-            object v = f.GetValue(o) != null ? null : t == typeof(Button) ? Btn(f.Name, parent) : typeof(Transform).IsAssignableFrom(t) ? Go(f.Name, parent).transform
-                : typeof(Component).IsAssignableFrom(t) ? Go(f.Name, parent).AddComponent(t) : t == typeof(GameObject) ? Go(f.Name, parent) : t == typeof(Material) ? new Material((Shader)null) : null;
-            if (v != null)
-            {
-                f.SetValue(o, v);
-            }
-        }
-    }
-
     static T Tool<T>(string name, Transform parent, Collider2D target) where T : CollisionTriggerTool
     {
         GameObject go = Go(name, parent);

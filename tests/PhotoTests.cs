@@ -20,7 +20,7 @@ public class PhotoTests : GameTest
     {
         Window<PhotoWindow>(GameConfigs.Photo_Window, p =>
         {
-            SchoolTests.Wire(p);
+            Wire(p, p.transform);
             p.pic.rectTransform.sizeDelta = new Vector2(w, h);
         });
         Canvas();
@@ -50,7 +50,7 @@ public class PhotoTests : GameTest
         }
         EngineHost.Run(0.6f);
         Assert.Null(EngineHost.Find<PhotoWindow>());
-        WindowTests.NoException();
+        NoException();
     }
 
     [Fact]

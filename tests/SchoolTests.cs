@@ -13,20 +13,6 @@ public class SchoolTests : GameTest
     CollisionTriggerTool[] t = new CollisionTriggerTool[5];
     Transform giftPanel;
 
-    // Fills each unset UI field with a child of its type, as the prefab holds it.
-    internal static void Wire(Component c)
-    {
-        foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-        {
-            Type ft = f.FieldType;
-            if (f.GetValue(c) as Object == null && (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft)))
-            {
-                GameObject go = Go(f.Name, c.transform);
-                f.SetValue(c, ft == typeof(GameObject) ? go : typeof(Transform).IsAssignableFrom(ft) ? go.transform : go.AddComponent(ft));
-            }
-        }
-    }
-
     static void Tap(Transform parent, UnityAction a)
     {
         Button b = Btn("pick", parent);
@@ -62,9 +48,9 @@ public class SchoolTests : GameTest
             StickerItem item = Add<StickerItem>("sticker", w.stickerParent.transform);
             item.stickerImage = item.gameObject.AddComponent<Image>();
             w.stickerItem = item.gameObject;
-            Wire(w);
+            Wire(w, w.transform);
         });
-        Window<BackWindow>("BackWindow", Wire);
+        Window<BackWindow>("BackWindow", w => Wire(w, w.transform));
         Scene("Level4_School", () =>
         {
             Transform c = Canvas();
@@ -80,7 +66,7 @@ public class SchoolTests : GameTest
             icon.type = LockType.isNeedVideo;
             icon.lockImage = Go("chain", icon.transform);
             icon.controller = ui;
-            Wire(ui);
+            Wire(ui, ui.transform);
             Go("slot", ui.stickerGroup);
             ui.bookObj.SetActive(false);
             ui.classScedule.enabled = false;
@@ -121,7 +107,7 @@ public class SchoolTests : GameTest
         Png("Level4/gift/gift_2.png");
         Window<ScheduleWindow>("Schedule", w =>
         {
-            Wire(w);
+            Wire(w, w.transform);
             ParticleSystem fx = Add<ParticleSystem>("fx", w.transform);
             for (int i = 0; i < 5; i++)
             {
@@ -134,7 +120,7 @@ public class SchoolTests : GameTest
                 card.cols = new Collider2D[] { slot };
             }
         });
-        Window<SelfieWindow>("Selfie", Wire);
+        Window<SelfieWindow>("Selfie", w => Wire(w, w.transform));
         Level();
         Assert.False(Drop(t[4]));
 
@@ -177,7 +163,7 @@ public class SchoolTests : GameTest
         Assert.Equal(4, GameData.Instance.MaxAvailableId);
         Assert.True(EngineHost.RunUntil(() => EngineHost.ActiveScene == "Loading", 8f));
         Assert.Equal("Map", LoadingManager.SCENE_NAME);
-        WindowTests.NoException();
+        NoException();
     }
 
     [Fact]
@@ -194,6 +180,6 @@ public class SchoolTests : GameTest
         Assert.False(ui.figure.gameObject.activeSelf);
         Assert.Equal(1, ui.stickerGroup.GetChild(0).GetChild(0).childCount);
         Assert.True(ui.isToolFinished("tool2"));
-        WindowTests.NoException();
+        NoException();
     }
 }

@@ -6,8 +6,6 @@ using Xunit;
 
 public class StoryMapTests : GameTest
 {
-    static void NoException() => Assert.DoesNotContain(EngineHost.Logs, l => l.StartsWith("Exception"));
-
     static bool Played(string clip) => System.Array.Exists(AudioManager.Instance.GetComponents<AudioSource>(),
         s => s.clip != null && s.clip.name == clip && s.isPlaying);
 
@@ -59,7 +57,7 @@ public class StoryMapTests : GameTest
     // The Map scene with its six level buttons (child 1 is the new-level mark) and the rating pop-up.
     void Map()
     {
-        HomePageTests.Wired<RateUS>("RateUs");
+        Wired<RateUS>("RateUs");
         Scene("Map", () =>
         {
             Transform c = Canvas();

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -21,6 +22,12 @@ public abstract class GameTest : IDisposable
         Singleton<PopWindowMgr>.Instance.DestroyInstance();
         GameData.Instance.loadDatas();
         LoadingManager.SCENE_NAME = "HomePage";
+        LoadingManager.delay = 4f;
+        // The streaming assets folder is one per process: each test starts with it empty.
+        if (Directory.Exists(Application.streamingAssetsPath))
+        {
+            Directory.Delete(Application.streamingAssetsPath, true);
+        }
     }
 
     public void Dispose()
@@ -128,6 +135,46 @@ public abstract class GameTest : IDisposable
         for (int i = 1; i <= count; i++)
         {
             Png(folder + "/" + stem + i + ext);
+        }
+    }
+
+    protected static void NoException()
+    {
+        Assert.DoesNotContain(EngineHost.Logs, l => l.StartsWith("Exception"));
+    }
+
+    // Fills every unset public field as the inspector would: a child object with the field's type, a blank asset.
+    protected static void Wire(object o, Transform parent)
+    {
+        foreach (FieldInfo f in o.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+        {
+            Type t = f.FieldType;
+            object v = f.GetValue(o) != null ? null
+                : t == typeof(Material) ? new Material((Shader)null) : t == typeof(Texture) ? new Texture2D(9, 9)
+                : t == typeof(Sprite) ? Pic(f.Name) : t == typeof(GameObject) ? Go(f.Name, parent) : t == typeof(Button) ? Btn(f.Name, parent)
+                : t == typeof(Transform) || t == typeof(RectTransform) ? Go(f.Name, parent).transform
+                : t.IsSubclassOf(typeof(Component)) ? Go(f.Name, parent).AddComponent(t) : null;
+            if (v != null)
+            {
+                f.SetValue(o, v);
+            }
+        }
+    }
+
+    // A pop-up prefab with every Button field wired to a button of its own.
+    protected static T Wired<T>(string name) where T : PopWindow
+    {
+        return Window<T>(name, w => Buttons(w, w.transform));
+    }
+
+    protected static void Buttons(object target, Transform parent)
+    {
+        foreach (FieldInfo f in target.GetType().GetFields())
+        {
+            if (f.FieldType == typeof(Button))
+            {
+                f.SetValue(target, Btn(f.Name, parent));
+            }
         }
     }
 }
