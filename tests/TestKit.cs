@@ -12,10 +12,12 @@ using Xunit;
 // prefab would hold.
 public abstract class GameTest : IDisposable
 {
+    readonly string persistent = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+
     protected GameTest()
     {
         EngineHost.Reset();
-        EngineHost.SetPersistentDataPath(Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N")));
+        EngineHost.SetPersistentDataPath(persistent);
         PluginManager.Instance.Reset();
         Spine.AnimationState.ClearLengths();
         Singleton<GameManager>.Instance.DestroyInstance();
@@ -33,6 +35,10 @@ public abstract class GameTest : IDisposable
     public void Dispose()
     {
         EngineHost.Reset();
+        if (Directory.Exists(persistent))
+        {
+            Directory.Delete(persistent, true);
+        }
     }
 
     // Builds a scene the way Unity loads one: every Awake after the whole scene exists.
