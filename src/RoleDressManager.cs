@@ -42,7 +42,7 @@ public class RoleDressManager : MonoBehaviour
         if (index != 0) {
             dressSlot.gameObject.SetActive(false);
             GameManager.Instance.dressIndex = 0;
-            dressSlot.gameObject.SetActive(false);
+            topSlot.gameObject.SetActive(true);
             GameManager.Instance.dressUpIndex = index;
             ResManager.Instance.LoadTexture2DFromStreamingAsset(path, obj => {
                 clothesSlot.gameObject.SetActive(false);
@@ -67,7 +67,7 @@ public class RoleDressManager : MonoBehaviour
         if (index != 0) {
             dressSlot.gameObject.SetActive(false);
             GameManager.Instance.dressIndex = 0;
-            dressSlot.gameObject.SetActive(false);
+            downSlot.gameObject.SetActive(true);
             GameManager.Instance.dressDownIndex = index;
             ResManager.Instance.LoadTexture2DFromStreamingAsset(path, obj => {
                 clothesSlot.gameObject.SetActive(false);

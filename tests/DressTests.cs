@@ -71,6 +71,7 @@ public class DressTests : GameTest
         r.SetTop(5);
         Done();
         Assert.False(On(r.dressSlot));
+        Assert.True(r.top.gameObject.activeInHierarchy && r.down.gameObject.activeInHierarchy);
         Assert.Equal((0, 5, 1), (Gm.dressIndex, Gm.dressUpIndex, Gm.dressDownIndex));
         Assert.Equal((5, 1), (W(r.top), W(r.down)));
     }
