@@ -41,14 +41,13 @@ public class PluginManager
 
     // Records for the host.
     public List<int> shownAds = new List<int>();
-    public List<int[]> adPositions = new List<int[]>();
     public Dictionary<string, string> userProperties = new Dictionary<string, string>();
     public List<string> purchaseRequests = new List<string>();
     public List<string> screenEvents = new List<string>();
     public List<KeyValuePair<string, byte[]>> savedImages = new List<KeyValuePair<string, byte[]>>();
     public List<string[]> shares = new List<string[]>();
     public List<string> alerts = new List<string>();
-    public int permissionRequests, rewardAdRequests, restoreRequests, rateUsRequests, uiButtonShows;
+    public int permissionRequests, rewardAdRequests, restoreRequests, rateUsRequests;
 
     public void RequestPermission()
     {
@@ -103,18 +102,6 @@ public class PluginManager
         if (OnAdsRemoveHandler != null) OnAdsRemoveHandler(type);
     }
 
-    public void RaiseImageSaved(bool ok)
-    {
-        Action a = ok ? OnImageSaveSuccessed : OnImageSaveFailed;
-        if (a != null) a();
-    }
-
-    public void RaiseShareResult(bool ok)
-    {
-        Action a = ok ? OnShareDidSuccessed : OnShareDidFailed;
-        if (a != null) a();
-    }
-
     // Host/test only: forgets records and handlers; ads are shown again.
     public void Reset()
     {
@@ -134,14 +121,13 @@ public class PluginManager
         OnShareDidFailed = null;
         OnShareDidSuccessed = null;
         shownAds.Clear();
-        adPositions.Clear();
         userProperties.Clear();
         purchaseRequests.Clear();
         screenEvents.Clear();
         savedImages.Clear();
         shares.Clear();
         alerts.Clear();
-        permissionRequests = rewardAdRequests = restoreRequests = rateUsRequests = uiButtonShows = 0;
+        permissionRequests = rewardAdRequests = restoreRequests = rateUsRequests = 0;
     }
 
     public class AdsPlugin
@@ -153,7 +139,6 @@ public class PluginManager
 
         public void SetPosition(int type, int pos)
         {
-            Instance.adPositions.Add(new[] { type, pos });
         }
     }
 

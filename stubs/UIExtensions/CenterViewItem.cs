@@ -5,12 +5,10 @@ namespace UnityEngine.UI
     public class CenterViewItem : MonoBehaviour
     {
         public bool isSelected;
-        public int selectCount;
 
         public void Select()
         {
             isSelected = true;
-            selectCount++;
         }
     }
 }

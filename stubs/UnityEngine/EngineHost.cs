@@ -23,7 +23,6 @@ namespace UnityEngine
         static PointerEventData dragData;
 
         public static float DeltaTime = 1f / 30f;
-        public static bool EchoLogs;
         public static bool QuitRequested;
         public static List<string> OpenedUrls = new List<string>();
         public static List<string> Logs = new List<string>();
@@ -55,8 +54,6 @@ namespace UnityEngine
             ActiveScene = "";
             PlayerPrefs.Forget();
             AudioListener.volume = 1f;
-            Screen.w = 1080;
-            Screen.h = 1920;
             DeltaTime = 1f / 30f;
             QuitRequested = false;
             OpenedUrls.Clear();
@@ -221,12 +218,6 @@ namespace UnityEngine
 
         public static void PressKey(KeyCode key) => Input.pendKeys.Add(key);
 
-        public static void SetScreen(int w, int h)
-        {
-            Screen.w = w;
-            Screen.h = h;
-        }
-
         public static void SetPersistentDataPath(string path)
         {
             Application.persistent = path;
@@ -372,10 +363,6 @@ namespace UnityEngine
         internal static void Log(string line)
         {
             Logs.Add(line);
-            if (EchoLogs)
-            {
-                Console.WriteLine(line);
-            }
         }
 
         internal static void LogException(Exception e)

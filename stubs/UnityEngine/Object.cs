@@ -113,14 +113,13 @@ namespace UnityEngine
                 }
             }
             Transform rt = root.transform, st = src.transform;
+            EngineHost.AddRoot(root);
             if (parent != null)
             {
-                EngineHost.AddRoot(root);
                 rt.SetParent(parent, false);
             }
             else
             {
-                EngineHost.AddRoot(root);
                 rt.localPosition = posed ? pos : st.position;
                 rt.localRotation = posed ? rot : st.rotation;
             }
