@@ -75,9 +75,6 @@ public class PhotoWindow : PopWindow
             mask.SetActive(false);
             Close();
         });
-        // This runs before TakePhoto captures, so it writes whatever m_bytes already holds and
-        // returns null when that is empty.
-        m_tempPath = SaveToLocal();
 
         StartCoroutine(TakePhoto());
     }
@@ -91,6 +88,7 @@ public class PhotoWindow : PopWindow
         // frame is done.
         yield return new WaitForEndOfFrame();
         Texture2D texture = Capture();
+        m_tempPath = SaveToLocal();
         yield return new WaitForEndOfFrame();
         canvas.planeDistance = 100f;
         pic.texture = texture;
@@ -128,12 +126,14 @@ public class PhotoWindow : PopWindow
     {
         AudioManager.Instance.PlaySoundEffect("Sound/UI/button36", 1, 0);
         // The callback is set before the permission request so it is in place for the answer. A
-        // refusal shows the failure dialog only on Android.
+        // refusal shows the failure dialog only on Android. The answer may come after the window is
+        // destroyed and m_bytes cleared, so it saves the bytes taken now.
+        byte[] bytes = m_bytes;
         PluginManager.Instance.OnPermissionAction = ((bool value, string code) =>
         {
             if (value)
             {
-                PluginManager.Instance.sharePlugin.SaveImage("Nerdy Girl5", m_bytes, m_bytes.Length);
+                PluginManager.Instance.sharePlugin.SaveImage("Nerdy Girl5", bytes, bytes.Length);
 
             }
             else

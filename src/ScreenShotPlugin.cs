@@ -41,7 +41,7 @@ public class ScreenShotPlugin
     /// 保存至本地
     /// </summary>
     /// <returns></returns>
-    public static string SaveToLocal() {
+    static string SaveToLocal() {
         if (m_bytes != null && m_bytes.Length > 0) {
             if ((Application.platform == RuntimePlatform.OSXEditor || Application.platform == RuntimePlatform.WindowsEditor)) {
                 // In the editor the file goes to the project root, beside Assets, rather than to

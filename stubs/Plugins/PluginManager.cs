@@ -1,9 +1,11 @@
 // Stand-in for the ads/billing/analytics plugin SDK: records what the game asks for. Billing
 // answers unpaid (a purchase never succeeds by itself, restore finds nothing) and rewarded ads
-// are never rewarded; only the host's Raise... calls send the SDK's events.
+// are never rewarded; only the host's Raise... calls send the billing and ads events. A saved
+// image or a share is answered with its success event. The ads-removed state is kept across runs.
 // Own plain code written from the game's calls.
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 public enum AdType { AdTypeBannerAds, AdTypeInterstitialAds, AdTypeRewardedAds }
 
@@ -22,7 +24,12 @@ public class PluginManager
     public SharePlugin sharePlugin = new SharePlugin();
     public InternalSDK internalSDk = new InternalSDK();
 
-    public bool IsAdRemovedByIAP { get; set; }
+    // The SDK's own state, kept under a PlayerPrefs key of its own so a new run reads it back.
+    public bool IsAdRemovedByIAP
+    {
+        get { return PlayerPrefs.GetInt("PluginManager.IsAdRemovedByIAP") == 1; }
+        set { PlayerPrefs.SetInt("PluginManager.IsAdRemovedByIAP", value ? 1 : 0); }
+    }
     public bool isIap;
     public Action<bool, string> OnPermissionAction;
 
@@ -155,21 +162,28 @@ public class PluginManager
         public void SaveImage(string name, byte[] bytes, int length)
         {
             Instance.savedImages.Add(new KeyValuePair<string, byte[]>(name, bytes));
+            if (Instance.OnImageSaveSuccessed != null) Instance.OnImageSaveSuccessed();
         }
 
         public void ShareToFacebook(string text, string path)
         {
-            Instance.shares.Add(new[] { "Facebook", text, path });
+            Share("Facebook", text, path);
         }
 
         public void ShareToTwitter(string text, string path)
         {
-            Instance.shares.Add(new[] { "Twitter", text, path });
+            Share("Twitter", text, path);
         }
 
         public void ShareToEmail(string subject, string text, string path)
         {
-            Instance.shares.Add(new[] { "Email", subject + "\n" + text, path });
+            Share("Email", subject + "\n" + text, path);
+        }
+
+        static void Share(string where, string text, string path)
+        {
+            Instance.shares.Add(new[] { where, text, path });
+            if (Instance.OnShareDidSuccessed != null) Instance.OnShareDidSuccessed();
         }
     }
 
