@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): Application, the platform (always Android, the game's device), folders, OpenURL and Quit. Not Unity's code; written from the game's calls.
+// Stand-in for the Unity engine (UnityEngine): Application, the platform (always Android, the game's device), folders, OpenURL and Quit (which saves PlayerPrefs). Not Unity's code; written from the game's calls.
 using System.IO;
 
 namespace UnityEngine
@@ -24,6 +24,11 @@ namespace UnityEngine
 
         public static void OpenURL(string url) => EngineHost.OpenedUrls.Add(url);
 
-        public static void Quit() => EngineHost.QuitRequested = true;
+        // Unity writes PlayerPrefs when the application quits.
+        public static void Quit()
+        {
+            PlayerPrefs.Save();
+            EngineHost.QuitRequested = true;
+        }
     }
 }
