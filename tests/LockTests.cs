@@ -5,7 +5,6 @@ using Xunit;
 
 public class LockTests : GameTest
 {
-    const string GP = StoreTests.GP;
 
     public LockTests() => EngineHost.SetAndroidStatic("platformCode", 32);
 
@@ -53,7 +52,7 @@ public class LockTests : GameTest
         EngineHost.Step();
         Assert.True(icon.lockImage.activeSelf);
         Assert.Null(ui.OpenAnim.AnimationState.current);
-        PluginManager.Instance.RaisePurchaseSuccess(GP + "levels");
+        PluginManager.Instance.RaisePurchaseSuccess(StoreTests.Id(GameConfigs.IAP_ITEM_LEVELS_KEY));
         EngineHost.Step();
         Assert.False(icon.lockImage.activeSelf);
         Assert.Equal("lv2_o", ui.OpenAnim.AnimationState.current.animationName);
@@ -110,10 +109,10 @@ public class LockTests : GameTest
         LockIcon level = Lock("level5", LockType.isNeedAd, go.transform), item = Lock("shoes2", LockType.isNeedVideo, go.transform);
         level.controller = go.AddComponent<UIController>();
         Assert.NotNull(IapManager.instance);
-        PluginManager.Instance.RaisePurchaseSuccess(GP + "decorations");
+        PluginManager.Instance.RaisePurchaseSuccess(StoreTests.Id(GameConfigs.IAP_ITEM_DECORATION_KEY));
         Assert.True(UnlockManager.instance.GetSideIconUnlockStatus(item));
         Assert.False(UnlockManager.instance.GetSideIconUnlockStatus(level));
-        PluginManager.Instance.RaisePurchaseSuccess(GP + "levels");
+        PluginManager.Instance.RaisePurchaseSuccess(StoreTests.Id(GameConfigs.IAP_ITEM_LEVELS_KEY));
         Assert.True(UnlockManager.instance.GetSideIconUnlockStatus(level));
     }
 }

@@ -170,6 +170,7 @@ public class MusicRoomTests : GameTest
         Assert.True(EngineHost.Click(p.color.GetComponentInChildren<Toggle>()));
         Mode(p, 0);
         Assert.True(EngineHost.Click(p.blushColor.GetComponentInChildren<Toggle>()));
+        Assert.Equal(new Color(0.27058825f, 0.3882353f, 0.8156863f), p.painter.penColor);
         Scribble();
         Assert.NotEmpty(p.painter.strokes);
         Mode(p, 1);

@@ -14,9 +14,10 @@ public class PhotoTests : GameTest
     }
 
     [Theory]
-    [InlineData(true, 800, 600)]
-    [InlineData(false, 300, 900)]
-    public void ThePhotoWindowCapturesTheScreenAndSavesItOnlyWithPermission(bool granted, float w, float h)
+    [InlineData(true, false, 800, 600)]
+    [InlineData(true, true, 300, 900)]
+    [InlineData(false, false, 800, 600)]
+    public void ThePhotoWindowSharesItsScreenshotAndSavesItOnlyWithPermission(bool granted, bool late, float w, float h)
     {
         Window<PhotoWindow>(GameConfigs.Photo_Window, p =>
         {
@@ -32,16 +33,26 @@ public class PhotoTests : GameTest
         win.OnClickFB();
         win.OnClickTwitter();
         win.OnClickEmail();
-        Assert.Empty(Sdk.shares);
+        Assert.Equal(new[] { "Facebook", "Twitter", "Email" }, Sdk.shares.ConvertAll(s => s[0]));
+        string file = Sdk.shares[0][2];
+        Assert.All(Sdk.shares, s => Assert.Equal(file, s[2]));
+        byte[] png = File.ReadAllBytes(file);
+        Assert.Equal(1080, Read(png).width);
+        Assert.Equal(new[] { "Successefully shared.", "Successefully shared.", "Successefully shared." }, Sdk.alerts);
+        Sdk.alerts.Clear();
 
         Assert.True(EngineHost.Click(win.down));
         Assert.Equal(1, Sdk.permissionRequests);
+        if (late)
+        {
+            EngineHost.Run(0.6f);
+            Assert.Null(EngineHost.Find<PhotoWindow>());
+        }
         Sdk.OnPermissionAction(granted, "");
         if (granted)
         {
-            Assert.Equal("Nerdy Girl5", Sdk.savedImages[0].Key);
-            Assert.Equal(1080, Read(Sdk.savedImages[0].Value).width);
-            Assert.Empty(Sdk.alerts);
+            Assert.Equal(png, Sdk.savedImages[0].Value);
+            Assert.Equal(late ? new string[0] : new[] { "Photo saved in album." }, Sdk.alerts);
         }
         else
         {
@@ -54,20 +65,18 @@ public class PhotoTests : GameTest
     }
 
     [Fact]
-    public void ScreenShotPluginSavesTheCaptureAndSendsItThroughTheAndroidBridge()
+    public void ScreenShotPluginKeepsTheCaptureForTheAndroidBridgeUntilCleared()
     {
         Texture2D tex = ScreenShotPlugin.Capture();
-        string path = ScreenShotPlugin.SaveToLocal();
-        Assert.Equal(Path.GetFullPath(Path.Combine(Application.persistentDataPath, "screenshot.png")), Path.GetFullPath(path));
-        Texture2D saved = Read(File.ReadAllBytes(path));
-        Assert.Equal(tex.width, saved.width);
-        Assert.Equal(1920, saved.height);
+        Texture2D shot = Read(ScreenShotPlugin.imgBytes);
+        Assert.Equal(tex.width, shot.width);
+        Assert.Equal(1920, shot.height);
         ScreenShotPlugin.ScreenshotWriteToAlbum();
         ScreenShotPlugin.SendEmail();
         ScreenShotPlugin.Clear();
+        Assert.Null(ScreenShotPlugin.imgBytes);
         ScreenShotPlugin.ScreenshotWriteToAlbum();
         ScreenShotPlugin.SendEmail();
-        Assert.Null(ScreenShotPlugin.SaveToLocal());
         Assert.Equal(new[] { "plugins.ScreenShot.saveImage", "plugins.ScreenShot.share" }, EngineHost.AndroidCalls);
     }
 }

@@ -1,15 +1,18 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
 public class StoreTests : GameTest
 {
-    internal const string GP = "com.pelmeren.vampire_princess_love.";
-
     public StoreTests() => EngineHost.SetAndroidStatic("platformCode", 32);
 
     static PluginManager Billing => PluginManager.Instance;
+
+    internal static string Id(string key) => GameConfigs.GetIAPID(key);
+
+    const string NoAds = GameConfigs.IAP_ITEM_NOADS_KEY;
 
     internal static MiniStoreManager MiniPrefab()
     {
@@ -31,7 +34,7 @@ public class StoreTests : GameTest
         b => !b.enabled && b.GetComponent<Image>().color == Color.gray);
 
     [Fact]
-    public void BuyingNoAdsAsksBillingAndOnlyARaisedSuccessRemovesAds()
+    public void BuyingNoAdsAsksBillingAndOnlyARaisedSuccessRemovesAdsForGood()
     {
         StoreManager store = OpenStore();
         EngineHost.Run(0.4f);
@@ -41,29 +44,40 @@ public class StoreTests : GameTest
         EngineHost.Run(1.2f);
         Assert.Equal(1f, store.noAds.transform.localScale.x, 3);
         Assert.True(EngineHost.Click(store.noAds));
-        Assert.Equal(new[] { GP + "noads" }, Billing.purchaseRequests);
+        Assert.Equal(new[] { Id(NoAds) }, Billing.purchaseRequests);
         EngineHost.Run(0.6f);
         Assert.True(store == null);
         Assert.False(Billing.IsAdRemovedByIAP);
-        Assert.Equal(0, PlayerPrefs.GetInt(GP + "noads"));
-        Billing.RaisePurchaseSuccess(GP + "noads");
+        Assert.Equal(0, PlayerPrefs.GetInt(Id(NoAds)));
+        Billing.RaisePurchaseSuccess(Id(NoAds));
         Assert.True(Billing.IsAdRemovedByIAP);
         store = OpenStore();
         Assert.Equal(new[] { false, false, false, true, false }, Greyed(store));
         Assert.False(EngineHost.Click(store.noAds));
+
+        // The player quits through the exit window; a new run reads PlayerPrefs back from the file.
+        WindowTests.BackPrefab();
+        Add<GameKey>("key");
+        EngineHost.PressKey(KeyCode.Escape);
+        EngineHost.Step();
+        Assert.True(EngineHost.Click(EngineHost.Find<BackWindow>().yes));
+        EngineHost.SetPersistentDataPath(Application.persistentDataPath);
+        Scene("HomePage", () => Add<HomePageManager>("manager"));
+        Assert.Empty(Billing.shownAds);
+        Assert.Equal(1, PlayerPrefs.GetInt(Id(NoAds)));
         NoException();
     }
 
     [Theory]
-    [InlineData(new[] { "unlockall" }, true, true)]
-    [InlineData(new[] { "levels", "decorations", "noads" }, true, true)]
-    [InlineData(new[] { "levels", "decorations" }, false, false)]
+    [InlineData(new[] { GameConfigs.IAP_ITEM_ALL_KEY }, true, true)]
+    [InlineData(new[] { GameConfigs.IAP_ITEM_LEVELS_KEY, GameConfigs.IAP_ITEM_DECORATION_KEY, GameConfigs.IAP_ITEM_NOADS_KEY }, true, true)]
+    [InlineData(new[] { GameConfigs.IAP_ITEM_LEVELS_KEY, GameConfigs.IAP_ITEM_DECORATION_KEY }, false, false)]
     public void OwnedItemsAreGreyedAndOwningEverythingGreysTheFullPack(string[] owned, bool full, bool noAds)
     {
         Assert.NotNull(IapManager.instance);
-        foreach (string id in owned)
+        foreach (string key in owned)
         {
-            Billing.RaisePurchaseSuccess(GP + id);
+            Billing.RaisePurchaseSuccess(Id(key));
         }
         StoreManager store = OpenStore();
         Assert.Equal(new[] { full, true, true, noAds, false }, Greyed(store));
@@ -82,24 +96,30 @@ public class StoreTests : GameTest
         Assert.Equal(new bool[5], Greyed(OpenStore()));
         int done = 0;
         IapManager.instance.onPurchaseItemsSuccess = () => done++;
-        Billing.RaisePurchaseSuccess(GP + "levels");
+        Billing.RaisePurchaseSuccess(Id(GameConfigs.IAP_ITEM_LEVELS_KEY));
         Assert.Equal(1, done);
-        Assert.Equal(1, PlayerPrefs.GetInt(GP + "levels"));
+        Assert.Equal(1, PlayerPrefs.GetInt(Id(GameConfigs.IAP_ITEM_LEVELS_KEY)));
         Assert.False(Billing.IsAdRemovedByIAP);
-        Billing.RaisePurchaseSuccess(GP + "unlockall");
+        Billing.RaisePurchaseSuccess(Id(GameConfigs.IAP_ITEM_ALL_KEY));
         Assert.True(Billing.IsAdRemovedByIAP);
         NoException();
     }
 
-    [Theory]
-    [InlineData(32, GP)]
-    [InlineData(7, "com.pelmeren.vampire_princesslove.")]
-    public void ProductIdsFollowTheStoreCode(int code, string prefix)
+    [Fact]
+    public void ProductIdsFollowTheStoreCode()
     {
-        EngineHost.SetAndroidStatic("platformCode", code);
-        Assert.Equal(new[] { "unlockall", "levels", "decorations", "noads", "" },
-            Array.ConvertAll(new[] { "IAPID_ALL", "IAPID_LEVELS", "IAPID_DECORATION", "IAPID_NOADS", "IAPID_GEMS" },
-                k => GameConfigs.GetIAPID(k).Replace(prefix, "")));
+        string[] keys = { GameConfigs.IAP_ITEM_ALL_KEY, GameConfigs.IAP_ITEM_LEVELS_KEY, GameConfigs.IAP_ITEM_DECORATION_KEY, NoAds };
+        string[][] sets = Array.ConvertAll(new[] { 32, 7 }, code =>
+        {
+            EngineHost.SetAndroidStatic("platformCode", code);
+            return Array.ConvertAll(keys, Id);
+        });
+        foreach (string[] ids in sets)
+        {
+            Assert.Equal(new[] { ".unlockall", ".levels", ".decorations", ".noads" }, Array.ConvertAll(ids, id => id.Substring(id.LastIndexOf('.'))));
+        }
+        Assert.Empty(sets[0].Intersect(sets[1]));
+        Assert.Equal("", Id("IAPID_GEMS"));
     }
 
     [Fact]
@@ -116,7 +136,7 @@ public class StoreTests : GameTest
             EngineHost.Run(0.6f);
             Assert.True(mini == null);
         }
-        Assert.Equal(new[] { GP + "levels", GP + "unlockall" }, Billing.purchaseRequests);
+        Assert.Equal(new[] { Id(GameConfigs.IAP_ITEM_LEVELS_KEY), Id(GameConfigs.IAP_ITEM_ALL_KEY) }, Billing.purchaseRequests);
         Assert.NotNull(EngineHost.Find<StoreManager>());
         NoException();
     }

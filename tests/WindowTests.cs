@@ -10,7 +10,7 @@ public class WindowTests : GameTest
 
     internal static PopWindowMgr Mgr => Singleton<PopWindowMgr>.Instance;
 
-    static void BackPrefab()
+    internal static void BackPrefab()
     {
         BackWindow w = Wired<BackWindow>("BackWindow");
         w.bg = Sprite("bg", w.transform);
@@ -134,9 +134,9 @@ public class WindowTests : GameTest
     }
 
     [Fact]
-    public void TaskWindowShowsTheToolsFromTheAtlasAndTheirDoneMarks()
+    public void TheTaskBoardOpensTheWindowWithTheLevelsToolIconsAndItsDoneMarks()
     {
-        string[] names = { "combicon", "pufficon", "Eyeshadowicon", "lipstickicon", "blushericon" };
+        string[] names = { "necklaceicon", "diamondicon_1", "diamondicon_2", "diamondicon_3", "buttleicon_2" };
         SpriteHolderScript atlas = EngineHost.MakePrefab(new GameObject("atlas")).AddComponent<SpriteHolderScript>();
         atlas.Sprites = new Sprite[6];
         for (int i = 0; i < 5; i++)
@@ -144,20 +144,26 @@ public class WindowTests : GameTest
             atlas.Sprites[5 - i] = Pic(names[i]);
         }
         EngineHost.RegisterResource("Prefab/SpriteMananger", atlas.gameObject);
-        TaskWindow w = Wired<TaskWindow>("TaskWindow");
-        for (int i = 1; i <= 5; i++)
+        Window<TaskWindow>("TaskWindow", w => Wire(w, w.transform));
+        NecklaceUI ui = null;
+        Scene("Level1_Necklace", () =>
         {
-            typeof(TaskWindow).GetField("tool" + i).SetValue(w, Img("tool", w.transform));
-            GameObject mark = Go("done", w.transform);
-            // Each mark starts the opposite of what it must show.
-            mark.SetActive(i % 2 == 0);
-            typeof(TaskWindow).GetField("done" + i).SetValue(w, mark);
-        }
-        Scene("Level2_MakeUp", () => Canvas());
-        TaskWindow task = Mgr.Open<TaskWindow>("TaskWindow", Grow);
-        task.SetIcon(new List<string>(names), new List<bool> { true, false, true, false, true });
-        Assert.Equal(names, Array.ConvertAll(new[] { task.tool1, task.tool2, task.tool3, task.tool4, task.tool5 }, t => t.sprite.name));
-        Assert.Equal(new[] { true, false, true, false, true }, Array.ConvertAll(new[] { task.done1, task.done2, task.done3, task.done4, task.done5 }, d => d.activeSelf));
+            ui = Canvas().gameObject.AddComponent<NecklaceUI>();
+            Wire(ui, ui.transform);
+            ui.taskBoard.gameObject.AddComponent<Button>();
+            for (int i = 1; i <= 5; i++)
+            {
+                BaseTool t = Add<BaseTool>("tool", ui.toolsPlate.transform);
+                t.toolName = "tool" + i;
+                t.gameObject.AddComponent<UGUIDrag>();
+            }
+        });
+        EngineHost.Run(3f);
+        Assert.True(EngineHost.Click(ui.ok));
+        Assert.True(EngineHost.Click(ui.taskBoard.GetComponent<Button>()));
+        TaskWindow task = EngineHost.Find<TaskWindow>();
+        Assert.Equal(names, Array.ConvertAll(new[] { task.tool1, task.tool2, task.tool3, task.tool4, task.tool5 }, t => t.sprite?.name));
+        Assert.Equal(new[] { true, false, false, false, false }, Array.ConvertAll(new[] { task.done1, task.done2, task.done3, task.done4, task.done5 }, d => d.activeSelf));
         EngineHost.Run(0.6f);
         Assert.True(EngineHost.Click(task.close));
         EngineHost.Run(0.6f);
