@@ -13,6 +13,8 @@ public class MakeUpTests : GameTest
     MakeUpUI ui;
     GirlRoleManager role;
     SpriteRenderer spot;
+    // Where tool N's own target sits (the hair, tools 1 and 6, is the girl's, near the middle).
+    static readonly Vector3[] At = { default, default, new Vector3(300, 0, 0), new Vector3(0, 300, 0), new Vector3(0, -300, 0), new Vector3(-300, 0, 0), default };
 
     // A toggle carrying an EyeTool/MouthTool (enum: its tab) or an EyeItem/MouthItem/BlusherItem (int: its index).
     static void Opt<T>(Transform p, string name, object v) where T : Component
@@ -87,13 +89,13 @@ public class MakeUpTests : GameTest
             Wire(ui, c);
             ui.taskBoard.gameObject.AddComponent<Button>();
             Tool<DigitalTool>("tool1", plate, hair);
-            BoxCollider2D box = Box("spot", Vector3.zero, c);
+            BoxCollider2D box = Box("spot", At[2], c);
             spot = box.gameObject.AddComponent<SpriteRenderer>();
             Tool<PuffTool>("tool2", plate, box).rubCount = 5;
             Transform[] path = { c, c, c, c };
-            Tool<EyePaintTool>("tool3", plate, Box("eyes", Vector3.zero, c)).trans = path;
-            Tool<MouthPaintTool>("tool4", plate, Box("lips", Vector3.zero, c)).trans = path;
-            Tool<BlusherTool>("tool5", plate, Box("cheeks", Vector3.zero, c)).trans = path;
+            Tool<EyePaintTool>("tool3", plate, Box("eyes", At[3], c)).trans = path;
+            Tool<MouthPaintTool>("tool4", plate, Box("lips", At[4], c)).trans = path;
+            Tool<BlusherTool>("tool5", plate, Box("cheeks", At[5], c)).trans = path;
             GameObject panel = Go("Blusher", ui.secondTool.transform);
             panel.SetActive(false);
             Opt<BlusherItem>(panel.transform, "blush2", 2);
@@ -112,10 +114,12 @@ public class MakeUpTests : GameTest
         EngineHost.Run(2.5f);
     }
 
-    void Use(string tool, int moves, float wait = 0.5f)
+    // Drags a tool onto its own target, or onto tool `on`'s.
+    void Use(string tool, int moves, float wait = 0.5f, int on = 0)
     {
         BaseTool t = tool == "tool6" ? ui.tool6 : ui.getTool(tool);
-        Assert.True(EngineHost.Drag(t.gameObject, Vector3.zero, Vector3.zero, moves));
+        Vector3 at = At[on > 0 ? on : tool[^1] - '0'];
+        Assert.True(EngineHost.Drag(t.gameObject, at, at, moves));
         EngineHost.Run(wait);
     }
 
@@ -251,6 +255,31 @@ public class MakeUpTests : GameTest
         Assert.Equal(width, role.lipUp.texture.width);
         Assert.Equal(tinted, role.lipUp.material == role.hsv);
         Assert.True(ui.isToolFinished("tool4"));
+        NoException();
+    }
+
+    [Fact]
+    public void TheLipstickOnTheEyesOpensNothingAndClearingTheMouthWindowDropsEveryPick()
+    {
+        Window<BackWindow>("BackWindow", w => Wire(w, w.transform));
+        Level();
+        Open();
+        Use("tool4", 2, 2f, 3);
+        Assert.Null(EngineHost.Find<MouthWindow>());
+        Use("tool4", 2, 2f);
+        MouthWindow mouth = EngineHost.Find<MouthWindow>();
+        // A style drops the figure, so each is cleared in a round of its own.
+        foreach (string picks in new[] { "color3 figure5", "style2" })
+        {
+            Pick(picks);
+            Assert.NotNull(mouth.lipUp.sprite);
+            Assert.True(EngineHost.Click(mouth.delete));
+            EngineHost.Run(0.6f);
+            Assert.True(EngineHost.Click(EngineHost.Find<BackWindow>().yes));
+            EngineHost.Run(0.7f);
+            Assert.Equal((0, 0, 0), (Gm.lipColorIndex, Gm.lipFigureIndex, Gm.lipStyleIndex));
+            Assert.True(mouth.lipUp.sprite == null && mouth.lipUp.material == null);
+        }
         NoException();
     }
 }

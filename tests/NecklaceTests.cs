@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
@@ -35,19 +34,22 @@ public class NecklaceTests : GameTest
 
     static void NoFault() => Assert.DoesNotContain(EngineHost.Logs, l => l.StartsWith("Exception") || l.Contains("cannot load"));
 
-    // The level scene and its two pop-ups; each streaming-asset image is as wide as its index.
+    // The level scene and its two pop-ups; each image is 10 x its folder's place + its index wide.
     void Level()
     {
-        foreach (string p in "necklace/necklace_ bigDiamond/gem_ smallDiamond/smallgem_ bigNeclace/BigNecklace_ diamond/diamond_ light/diamondLight_ mask/diamondBG_ diamondlight/diamondLight_ figure/figure_ diamondDecorate/decorate_ color/colour_ colormask/diamondmask_".Split(' '))
+        string[] f = "necklace/necklace_ smallDiamond/smallgem_ bigDiamond/gem_ bigNeclace/BigNecklace_ diamond/diamond_ light/diamondLight_ mask/diamondBG_ diamondlight/diamondLight_ figure/figure_ diamondDecorate/decorate_ color/colour_ colormask/diamondmask_".Split(' ');
+        for (int k = 0; k < 12; k++)
         {
             for (int i = 1; i <= 3; i++)
             {
-                Png("Level1/" + p + i + (p[5] == 'm' ? ".jpg" : ".png"), i, 1);
+                Png("Level1/" + f[k] + i + (k == 11 ? ".jpg" : ".png"), 10 * k + i, 1);
             }
         }
         Window<NecklaceDecorationUI>("NecklaceDecorationUI", w =>
         {
             Wire(w, w.transform);
+            // The decorated gem the window copies onto the necklace.
+            Array.ForEach(new[] { w.diamond, w.lightSp, w.diamondLight, w.figure, w.decorate }, r => r.transform.SetParent(w.objectClone.transform));
             Btn("colour", w.colorObj.transform);
             Paint paint = w.paintObj.AddComponent<Paint>();
             paint.paintCanvas = w.paint;
@@ -144,7 +146,7 @@ public class NecklaceTests : GameTest
         EngineHost.Run(1.5f);
     }
 
-    void Decorate()
+    Transform Decorate()
     {
         Assert.True(Use(ui.getTool("tool2")));
         NecklaceDecorationUI w = EngineHost.Find<NecklaceDecorationUI>();
@@ -164,14 +166,16 @@ public class NecklaceTests : GameTest
             EngineHost.Step();
         }
         EngineHost.Run(0.2f);
-        Assert.Equal((3, 3, 3, 3, ui.necklaceIndex), (W(w.diamond), W(w.figure), W(w.decorate), w.paint.sourceTexture.width, W(w.necklace)));
+        Assert.Equal((30 + ui.necklaceIndex, 103, 63, 113), (W(w.necklace), w.paint.sourceTexture.width, w.mask.GetTexture("_MaskTex").width, w.paint.maskTexture.width));
         Assert.Single(w.paint.stamps);
         Assert.False(w.finger.gameObject.activeSelf);
         Assert.True(EngineHost.Click(w.Ok));
         EngineHost.Run(1f);
         Assert.True(w == null);
         Assert.Equal(7, ui.canvas1.sortingOrder);
-        Assert.Equal("objectClone(Clone)", ui.necklaceTrans.GetChild(ui.necklaceTrans.childCount - 1).name);
+        Transform clone = ui.necklaceTrans.GetChild(ui.necklaceTrans.childCount - 1);
+        Assert.Equal(new[] { 43, 53, 73, 83, 93 }, Array.ConvertAll(clone.GetComponentsInChildren<SpriteRenderer>(), W));
+        return clone;
     }
 
     void Three()
@@ -207,9 +211,10 @@ public class NecklaceTests : GameTest
         Assert.True(ui.text.gameObject.activeSelf);
         Assert.False(ui.backMap.gameObject.activeSelf);
         Three();
-        Decorate();
+        Assert.False(Use(ui.getTool("tool5")));
+        Transform gem = Decorate();
         Assert.True(ui.backMap.gameObject.activeSelf && ui.OpenAnim == null);
-        Assert.Equal((2, 2, 2), (W(ui.necklace), W(ui.smallDiamond), W(ui.bigDiamond)));
+        Assert.Equal((2, 12, 22), (W(ui.necklace), W(ui.smallDiamond), W(ui.bigDiamond)));
         Assert.Equal(4, ui.GetFinishTooCount);
         PotionManager p = Potion();
         for (int i = 0; i < 3; i++)
@@ -223,6 +228,7 @@ public class NecklaceTests : GameTest
         Assert.True(Use(ui.tool6));
         EngineHost.Run(1.5f);
         Assert.True(ui.level6_dialog.activeSelf);
+        Assert.Equal("DiamondShine(Clone)", gem.GetChild(gem.childCount - 1).name);
         EngineHost.Run(10f);
         Assert.Equal(0, GameData.Instance.MaxAvailableId);
         EngineHost.Run(3.5f);
@@ -232,17 +238,6 @@ public class NecklaceTests : GameTest
         EngineHost.SetPersistentDataPath(Application.persistentDataPath);
         GameData.Instance.loadDatas();
         Assert.Equal(1, GameData.Instance.MaxAvailableId);
-        NoFault();
-    }
-
-    [Fact]
-    public void ThePotionStaysLockedUntilTheFourthToolIsDone()
-    {
-        Level();
-        Three();
-        Assert.False(Use(ui.getTool("tool5")));
-        Decorate();
-        Assert.NotNull(Potion());
         NoFault();
     }
 
@@ -283,7 +278,7 @@ public class NecklaceTests : GameTest
         SpriteRenderer[] parts = { ui.necklace, ui.smallDiamond, ui.bigDiamond };
         for (int i = 0; i < 3; i++)
         {
-            Assert.Equal(i == part ? 3 : 0, parts[i].sprite ? W(parts[i]) : 0);
+            Assert.Equal(i == part ? 10 * i + 3 : 0, parts[i].sprite ? W(parts[i]) : 0);
         }
         Assert.Equal(part == 0 ? 3 : 1, ui.necklaceIndex);
         Assert.True(ui.isToolFinished(tool));
