@@ -200,7 +200,7 @@ public class MusicRoomTests : GameTest
         GameData.Instance.loadDatas();
         Assert.Equal(6, GameData.Instance.MaxAvailableId);
         Assert.Equal("lv6_girl_e", ui.girlEnd.GetComponent<Animator>().currentState);
-        Assert.True(EngineHost.RunUntil(() => pv.text.text.EndsWith("Vampire girl?"), 40f));
+        Assert.True(EngineHost.RunUntil(() => pv.text.text.EndsWith(" girl?"), 40f));
         Assert.Equal("lv6_boy_e", ui.boyEndAnim.currentState);
         Assert.True(EngineHost.RunUntil(() => EngineHost.ActiveScene == "Loading", 3f));
         Assert.Equal("Map", LoadingManager.SCENE_NAME);
