@@ -68,6 +68,7 @@ public class PopWindowMgr : Singleton<PopWindowMgr>
 
 	public void Close(string winName, WindowAnimationType animType = WindowAnimationType.None)
 	{
+		m_OpenedWindow.RemoveAll(t => t == null);
 		var com = m_OpenedWindow.Find(t => t.name == winName);
 		if (com == null)
 		{
@@ -87,6 +88,7 @@ public class PopWindowMgr : Singleton<PopWindowMgr>
 
 	public void CloseAll()
 	{
+		m_OpenedWindow.RemoveAll(t => t == null);
 		for (int i = 0; i < m_OpenedWindow.Count; i++)
 		{
 			var window = m_OpenedWindow[i];

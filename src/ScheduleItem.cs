@@ -20,8 +20,10 @@ public class ScheduleItem : CollisionTriggerTool
                 sy.Play();
                 ScheduleWindow.Instance.AddCount();
                 m_drag.BackPosition();
-                // Hiding the card ends further hovers, so each card counts once.
+                // Hiding the card ends further hovers, and the first slot ends the loop, so each
+                // card counts once.
                 this.gameObject.SetActive(false);
+                break;
             }
             
 

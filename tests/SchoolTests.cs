@@ -117,7 +117,7 @@ public class SchoolTests : GameTest
                 card.sy = fx;
                 BoxCollider2D slot = Box("slot", new Vector2(200 * i - 400, 400), w.transform);
                 slot.gameObject.AddComponent<SpriteRenderer>().enabled = false;
-                card.cols = new Collider2D[] { slot };
+                card.cols = new Collider2D[] { slot, Box("slot", slot.transform.position, w.transform) };
             }
         });
         Window<SelfieWindow>("Selfie", w => Wire(w, w.transform));

@@ -69,6 +69,9 @@ public class WindowTests : GameTest
         EngineHost.Run(0.6f);
         Assert.True(a == null);
         Assert.False(b == null);
+        Mgr.Close("B");
+        EngineHost.Run(0.6f);
+        Assert.True(b == null);
         Assert.NotSame(a, Mgr.Open<PopWindow>("A"));
         NoException();
     }

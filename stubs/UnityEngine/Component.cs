@@ -15,7 +15,7 @@ namespace UnityEngine
 
         public Transform transform => m_GameObject.transform;
 
-        public override string name { get => m_GameObject.name; set => m_GameObject.name = value; }
+        public override string name { get { CheckAlive(); return m_GameObject.name; } set => m_GameObject.name = value; }
 
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
 

@@ -12,7 +12,16 @@ namespace UnityEngine
         internal bool destroyed;
         string m_name = "";
 
-        public virtual string name { get => m_name; set => m_name = value; }
+        public virtual string name { get { CheckAlive(); return m_name; } set => m_name = value; }
+
+        // Like Unity, reading a destroyed object's name throws.
+        internal void CheckAlive()
+        {
+            if (destroyed)
+            {
+                throw new MissingReferenceException("The object of type '" + GetType().Name + "' has been destroyed but you are still trying to access it.");
+            }
+        }
 
         public static bool operator ==(Object a, Object b)
         {
@@ -32,7 +41,7 @@ namespace UnityEngine
 
         public override int GetHashCode() => RuntimeHelpers.GetHashCode(this);
 
-        public override string ToString() => name + " (" + GetType().Name + ")";
+        public override string ToString() => destroyed ? "null" : name + " (" + GetType().Name + ")";
 
         public static void Destroy(Object obj) => EngineHost.DestroyLater(obj);
 
