@@ -21,6 +21,13 @@ public class HomePageManager : BasePageManager
         AudioManager.Instance.PlayBgMusic(bgMusic);
     }
 
+    protected override void OnDestroy()
+    {
+        base.OnDestroy();
+        PluginManager.Instance.OnAdsRemoveHandler -= PlayBGMHandler;
+        PluginManager.Instance.OnAdsShowHandler -= StopBGMHandler;
+    }
+
     /// <summary>
     /// Only interstitials pause the music. Banner events are ignored.
     /// </summary>

@@ -58,6 +58,13 @@ public class MapManager : BasePageManager
         AudioManager.Instance.PlayBgMusic(bgMusic, true);
     }
 
+    protected override void OnDestroy()
+    {
+        base.OnDestroy();
+        PluginManager.Instance.OnAdsRemoveHandler -= PlayBGMHandler;
+        PluginManager.Instance.OnAdsShowHandler -= StopBGMHandler;
+    }
+
     void StopBGMHandler(AdType type)
     {
         if (type == AdType.AdTypeInterstitialAds)
@@ -142,6 +149,8 @@ public class MapManager : BasePageManager
 
     private void MoveArrow(int toLevel, string scenename)
     {
+        // Every level button goes off, so no other tap starts a second walk or scene change.
+        levelBtns.ForEach(b => b.enabled = false);
         // Tapping the level the marker is already on skips the walk and only zooms and loads.
         if (toLevel == cur_level)
         {
@@ -213,8 +222,7 @@ public class MapManager : BasePageManager
     private void InitLevelBtn()
     {
         SetBtnEnable();
-        // Each button gets the tapped sprite (levelBtnBg[2]) and is disabled after a tap, so a
-        // second tap cannot start another walk.
+        // Each button gets the tapped sprite (levelBtnBg[2]); MoveArrow disables them all.
         levelBtns[0].onClick.AddListener(() =>
         {
             MoveArrow(1,"Level1_Necklace");

@@ -207,12 +207,12 @@ public class Plate : MonoBehaviour {
                 {
                     // 关闭方块旋转
                     m_startRotate = false;
-                    m_currentSprite.localEulerAngles = Vector3.zero;
+                    newObject.transform.localEulerAngles = Vector3.zero;
                     m_currentSprite = null;
 
-                    if (OnSetSpriteEnd != null)
+                    if (setEnd != null)
                     {
-                        OnSetSpriteEnd();
+                        setEnd();
                     }
                 });
 

@@ -209,6 +209,16 @@ public class HelperTests : GameTest
         EngineHost.Run(0.2f);
         Assert.Equal(-3.8125f, p.transform.position.x, 3);
         Assert.Equal(0, p.spritesLayer.childCount);
+        int ends = 0;
+        p.capacy = 2;
+        p.ShowPlate();
+        EngineHost.Run(0.9f);
+        p.setSpriteInPlate(item, () => ends++);
+        EngineHost.Run(0.2f);
+        p.setSpriteInPlate(item, () => ends += 10);
+        EngineHost.Run(0.6f);
+        Assert.Equal(11, ends);
+        Assert.Equal(0f, p.spritesLayer.GetChild(0).localEulerAngles.z);
         NoException();
     }
 }

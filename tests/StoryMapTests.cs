@@ -62,6 +62,7 @@ public class StoryMapTests : GameTest
         {
             Transform c = Canvas();
             map = Add<MapManager>("map", c);
+            map.bgMusic = new AudioClip();
             map.homeBtn = Btn("home", c);
             map.moreGame = Add<MoreGameButton>("more", c);
             for (int i = 0; i < 6; i++)
@@ -86,10 +87,11 @@ public class StoryMapTests : GameTest
     Sprite BgOf(int level) => map.levelBtns[level - 1].GetComponent<Image>().sprite;
 
     // Taps a level and records every spot the marker rests on until the Loading scene starts.
-    List<Vector2> Tap(int level)
+    List<Vector2> Tap(int level, int other = 0)
     {
         var spots = new List<Vector2>();
         Assert.True(EngineHost.Click(map.levelBtns[level - 1]));
+        Assert.False(other > 0 && EngineHost.Click(map.levelBtns[other - 1]));
         Assert.True(EngineHost.RunUntil(() =>
         {
             if (!spots.Contains(map.arrow.anchoredPosition)) spots.Add(map.arrow.anchoredPosition);
@@ -121,7 +123,7 @@ public class StoryMapTests : GameTest
         Assert.True(map.levelBtns[2].transform.GetChild(1).gameObject.activeSelf);
         Assert.Same(map.after, map.arrow.GetComponent<Image>().sprite);
         Assert.False(EngineHost.Click(map.levelBtns[3]));
-        List<Vector2> spots = Tap(3);
+        List<Vector2> spots = Tap(3, 2);
         Assert.Same(map.levelBtnBg[2], BgOf(3));
         Walked(spots, -5f, -191f, 110f, -115f, -30.5f, -19f, -143f, 39f);
         Assert.Equal(new Vector3(1.5f, 1.5f, 1.5f), map.levelGroup.transform.localScale);
@@ -131,6 +133,10 @@ public class StoryMapTests : GameTest
         Map();
         Assert.Equal(new Vector2(-143f, 39f), map.arrow.anchoredPosition);
         Assert.Equal(new[] { 2722, 2720 }, PluginManager.Instance.shownAds);
+        Assert.True(EngineHost.Click(map.homeBtn));
+        EngineHost.Step();
+        PluginManager.Instance.RaiseAdShown(AdType.AdTypeInterstitialAds);
+        Assert.True(AudioManager.Instance.GetComponent<AudioSource>().isPlaying);
         NoException();
     }
 
