@@ -62,8 +62,9 @@ public class CicrleManager : MonoBehaviour {
         {
             if (isDown)
             {
-                isRotate = true;
                 dir = GetTouchDir(Input.mousePosition);
+                // A tap (None) neither turns the wheel nor reloads its icons.
+                isRotate = dir != TouchDir.None;
                 isDown = false;
             }
         }

@@ -31,9 +31,8 @@ public class ViewEffect : UIEffect {
         if (mask != null) {
             mask.DOFade(0.5f,0.25f);
         }
-        // This moves in local space, while targetPos was computed from world positions. The two
-        // agree only when the parent's transform is the identity.
-        effectTarget.DOLocalMove(targetPos, tweenTime).SetEase(Ease.OutBack).OnComplete(() =>
+        // targetPos is a world position, so the move is in world space.
+        effectTarget.DOMove(targetPos, tweenTime).SetEase(Ease.OutBack).OnComplete(() =>
         {
             showEnd();
         });

@@ -56,7 +56,8 @@ public class EffectTests : GameTest
         ViewEffect v = null;
         Scene("S", () =>
         {
-            v = Add<ViewEffect>("view");
+            v = Add<ViewEffect>("view", Go("canvas").transform);
+            v.transform.parent.position = new Vector3(0, 2, 0);
             v.mask = Img("mask");
             v.transform.position = new Vector3(0, 1, 0);
         });

@@ -54,6 +54,8 @@ public class HelperTests : GameTest
         FigureItem[] slot = w.figureItem.ToArray();
         Swipe(100, 50);
         EngineHost.Run(1f);
+        Swipe(540, 2);
+        Assert.Equal(4, slot[3].index);
         Assert.False(slot[2].toggle.isOn);
         Assert.Equal(0f, w.transform.localEulerAngles.z);
         Swipe(540, -50);
