@@ -81,7 +81,7 @@ public class MakeUpUI : UIController
             role.transform.DOLocalMoveX(1.05f, 1);
 
             SetButtonState(true);
-            Destroy(OpenAnim.gameObject);
+            Destroy(OpenAnim.gameObject, 1f);
         };
 
     }

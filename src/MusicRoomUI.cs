@@ -156,10 +156,9 @@ public class MusicRoomUI : UIController
             toolsPlate.popTools();
             SetDialogState(false);
             pole.SetActive(true);
-            // Destroy takes effect at end of frame, so the 0.8 s slide tweens started above are
-            // cut short.
-            Destroy(boyAnim.gameObject);
-            Destroy(anim.gameObject);
+            // Destroyed once the 0.8 s slide tweens started above have played.
+            Destroy(boyAnim.gameObject, 0.8f);
+            Destroy(anim.gameObject, 0.8f);
             SetButtonState(true);
         };
         yield return new WaitForSeconds(0.6f);
@@ -337,8 +336,8 @@ public class MusicRoomUI : UIController
     {
         onToolDone(name);
         // At four finished tools the guitar is unlocked, the ending pair walks in and the light
-        // starts pulsing; the fifth finish reaches this again and restarts these steps.
-        if (GetFinishTooCount >= 4)
+        // starts pulsing; the fifth finish leaves them running.
+        if (GetFinishTooCount == 4)
         {
             light_image.enabled = true;
             tool2.gameObject.GetComponent<UGUIDrag>().enabled = true;

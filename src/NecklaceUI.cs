@@ -118,9 +118,8 @@ public class NecklaceUI : UIController
             SetDialogState(false);
             OpenAnim.transform.DOLocalMoveX(12, 1f);
             SetButtonState(true);
-            // The 1 second slide tween targets a destroyed object; the destroy ends it early in
-            // practice.
-            Destroy(OpenAnim.gameObject);
+            // Destroyed once the 1 second slide has played.
+            Destroy(OpenAnim.gameObject, 1f);
         };
     }
 

@@ -109,10 +109,8 @@ public class PotionManager : PopWindow
                 if (fingerTool)
                 {
                     fingerTool.gameObject.SetActive(false);
-                    // The greying sits inside the finger check, so it happens only once a finger
-                    // exists.
-                    selectImage[i].color = Color.gray;
                 }
+                selectImage[i].color = Color.gray;
                 return true;
             }
         }

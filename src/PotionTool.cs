@@ -30,11 +30,9 @@ public class PotionTool : CollisionTriggerTool
         {
             ske.gameObject.transform.localScale = new Vector3(1.5f, 1.5f, 1);
 
-            // A new handler is added on every drag begin, so one scale reset per drag builds up.
-            m_drag.OnTweenOverAction += (x) =>
-            {
-                ske.gameObject.transform.localScale = new Vector3(0.7f, 0.7f, 1);
-            };
+            // Removed first, so one scale reset stays attached however often the potion is dragged.
+            m_drag.OnTweenOverAction -= ShrinkSkeleton;
+            m_drag.OnTweenOverAction += ShrinkSkeleton;
         }
     }
 
@@ -64,12 +62,13 @@ public class PotionTool : CollisionTriggerTool
                 transform.DOLocalMove(new Vector3(-67, 51, 0), 0.5f);
                 ske.AnimationState.SetAnimation(0, "water_9", true).Complete += delegate
                 {
-                    // The lambda here is a new delegate, so this removal does not detach the one
-                    // added in OnDragToolBegin.
-                    m_drag.OnTweenOverAction -= (x) =>
+                    // The loop completes every cycle; the hand-back is set up only until the charm
+                    // has started.
+                    if (!isFirst)
                     {
-                        ske.gameObject.transform.localScale = new Vector3(0.7f, 0.7f, 1);
-                    };
+                        return;
+                    }
+                    m_drag.OnTweenOverAction -= ShrinkSkeleton;
                     m_drag.OnTweenOverAction += (x) =>
                     {
                         // isFirst lets the charm sequence start once even though the loop
@@ -89,6 +88,11 @@ public class PotionTool : CollisionTriggerTool
             }
         }
 
+    }
+
+    void ShrinkSkeleton(UGUIDrag drag)
+    {
+        ske.gameObject.transform.localScale = new Vector3(0.7f, 0.7f, 1);
     }
 
     public enum PotionType

@@ -23,6 +23,7 @@ public class SecondToolSlide : MonoBehaviour {
     /// Snaps back to orignY so the next enable slides in again from the same start.
     /// </summary>
     void OnDisable() {
+        group.DOKill();
         group.anchoredPosition = new Vector2(group.anchoredPosition.x, orignY);
     }
 }

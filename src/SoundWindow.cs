@@ -88,9 +88,6 @@ public class SoundWindow : PopWindow
                 green2.SetActive(true);
                 right.enabled = false;
                 AddCount();
-                // The right slider also sets leftDone, so the finger skips the left hint once the
-                // right is done.
-                leftDone = true;
                 rightDone = true;
                 ShowLeadFigure();
             }

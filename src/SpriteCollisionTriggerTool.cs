@@ -129,7 +129,7 @@ public class SpriteCollisionTriggerTool : MonoBehaviour
             return;
         }
         Collider2D hoverCollider = null;
-        for (int i = 0; i < hoverObjs.Length; i++)
+        for (int i = 0; i < hoverObjs.Length && !(sendHoverOnce && m_isSendedHover); i++)
         {
             for (int j = 0; j < cols.Length; j++)
             {
@@ -149,7 +149,7 @@ public class SpriteCollisionTriggerTool : MonoBehaviour
                     this.m_onHover.Invoke();
                     m_isSendedHover = true;
                     // Stops checking the other targets for this collider only; later entries in
-                    // hoverObjs can still match.
+                    // hoverObjs can still match unless sendHoverOnce is set.
                     break;
                 }
             }

@@ -37,8 +37,7 @@ public class TennnisUI : UIController
     {
         base.Start();
         Instance = this;
-        // initTools runs again when the opening animation completes, so every OnFinished handler
-        // is added twice.
+        // initTools runs again when the opening animation completes; it hooks the tools only once.
         initTools();
         bandiaCount = 0;
         SetDialogState(false);
@@ -112,6 +111,10 @@ public class TennnisUI : UIController
 
     void initTools()
     {
+        if (tool1 != null)
+        {
+            return;
+        }
         // Every tool's particles come from the UIEffect position, copied once here.
         Vector3 center = UIEffect.transform.position;
         Vector3 offsetCenter = new Vector3(center.x, center.y,center.z);

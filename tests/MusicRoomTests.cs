@@ -106,8 +106,9 @@ public class MusicRoomTests : GameTest
         Assert.Null(ui.boyAnim.AnimationState.current);
         UnlockManager.instance.SaveSideIconUnlock(ui.levelLock);
         Assert.True(EngineHost.RunUntil(() => ui.backMap.gameObject.activeSelf, 20f));
-        Assert.True(ui.anim == null && ui.pole.activeSelf);
+        Assert.True(ui.anim != null && ui.pole.activeSelf);
         EngineHost.Run(2.7f);
+        Assert.True(ui.anim == null);
         Assert.Equal(Vector3.one, t[1].transform.localScale);
     }
 

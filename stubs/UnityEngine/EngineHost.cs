@@ -17,6 +17,7 @@ namespace UnityEngine
         internal static int frame;
         internal static bool inFrame, building;
         static readonly List<Object> pendingDestroy = new List<Object>();
+        static readonly Dictionary<Object, float> timedDestroy = new Dictionary<Object, float>();
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
         static GameObject dragTarget;
@@ -42,6 +43,7 @@ namespace UnityEngine
             behaviours.Clear();
             coroutines.Clear();
             pendingDestroy.Clear();
+            timedDestroy.Clear();
             scenes.Clear();
             Resources.Clear();
             SceneManager.pending = null;
@@ -115,6 +117,14 @@ namespace UnityEngine
                 }
             }
             coroutines.RemoveAll(c => c.done || c.owner.destroyed);
+            foreach (KeyValuePair<Object, float> due in new List<KeyValuePair<Object, float>>(timedDestroy))
+            {
+                if (due.Value <= Time.now + 1e-4f)
+                {
+                    timedDestroy.Remove(due.Key);
+                    DestroyLater(due.Key);
+                }
+            }
             while (pendingDestroy.Count > 0)
             {
                 Object[] list = pendingDestroy.ToArray();
@@ -491,6 +501,14 @@ namespace UnityEngine
                 return;
             }
             pendingDestroy.Add(o);
+        }
+
+        internal static void DestroyAfter(Object o, float t)
+        {
+            if (!(o is null) && !o.destroyed)
+            {
+                timedDestroy[o] = Time.now + t;
+            }
         }
 
         internal static void DestroyNow(Object o)

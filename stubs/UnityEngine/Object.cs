@@ -45,6 +45,8 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) => EngineHost.DestroyLater(obj);
 
+        public static void Destroy(Object obj, float t) => EngineHost.DestroyAfter(obj, t);
+
         public static void DestroyImmediate(Object obj) => EngineHost.DestroyNow(obj);
 
         public static void DontDestroyOnLoad(Object target)
