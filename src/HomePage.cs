@@ -99,7 +99,7 @@ public class HomePage : MonoBehaviour
         AudioManager.Instance.PlaySoundEffect("Sound/UI/button");
         AudioManager.Instance.PlaySoundEffect("Sound/Home/Play", 1,0.1f);
         GameObject pre = Resources.Load<GameObject>("Particle/particles_play_button");
-        GameObject Effect = Instantiate(pre) as GameObject;
+        GameObject Effect = Instantiate(pre);
         Effect.transform.SetParent(GameObject.Find("/Canvas").transform, false);
         Effect.transform.position = playBtn.transform.position;
         // The target scene is set before the Loading scene is opened.

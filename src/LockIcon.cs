@@ -164,7 +164,7 @@ public class LockIcon : MonoBehaviour
     protected void ShowSecondToolParticle()
     {
         AudioManager.Instance.PlaySoundEffect("Sound/UI/shiny");
-        GameObject particle = GameObject.Instantiate(Resources.Load<GameObject>("Particle/toolshine")) as GameObject;
+        GameObject particle = GameObject.Instantiate(Resources.Load<GameObject>("Particle/toolshine"));
 
         particle.transform.SetParent(transform.parent, false);
         particle.transform.position = transform.position;

@@ -48,9 +48,9 @@ public class MapManager : BasePageManager
         {
             
             Debug.Log("HomeToMAp" + Singleton<GameManager>.Instance.HomeTOMap);
-            PluginManager.Instance.adsPlugin.ShowAd(2722);
-            PluginManager.Instance.adsPlugin.ShowAd(2720);
-            PluginManager.Instance.adsPlugin.SetPosition(2720, 167);
+            PluginManager.Instance.adsPlugin.ShowAd((int)AdsTpye.Banner);
+            PluginManager.Instance.adsPlugin.ShowAd((int)AdsTpye.Interstitial);
+            PluginManager.Instance.adsPlugin.SetPosition((int)AdsTpye.Interstitial, (int)batterPos.TopLeft);
             // Music stops while an interstitial is shown and restarts when it is removed.
             PluginManager.Instance.OnAdsRemoveHandler += PlayBGMHandler;
             PluginManager.Instance.OnAdsShowHandler += StopBGMHandler;

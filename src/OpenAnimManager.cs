@@ -58,7 +58,7 @@ public class OpenAnimManager : MonoBehaviour {
             ResManager.Instance.LoadSpriteFromStreamingAsset(path, (obj) =>
             {
                 // Sets the slot to its first display before the loaded sprite is shown.
-                blusherSlot.displayIndex = (int)(0);
+                blusherSlot.displayIndex = 0;
                 blusher.sprite = obj;
                 blusher.gameObject.SetActive(true);
             });

@@ -153,9 +153,9 @@ public class UIEffect : Effect
         // under a parent with x scale 0.5 shifts the target by 0.5.
         float parentXscale = 1;
         float parentYscale = 1;
-        if (base.transform.parent) {
-            parentXscale = base.transform.parent.localScale.x;
-            parentYscale = base.transform.parent.localScale.y;
+        if (transform.parent) {
+            parentXscale = transform.parent.localScale.x;
+            parentYscale = transform.parent.localScale.y;
         }
 
         targetPosition.x += targetOffset.x*parentXscale;
