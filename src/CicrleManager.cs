@@ -150,13 +150,13 @@ public class CicrleManager : MonoBehaviour {
     private TouchDir GetTouchDir(Vector3 mouseUp)
     {
         // Moves of 3 screen pixels or less count as no swipe, so a tap doesn't turn the wheel.
-        float offestY = mouseUp.y - DownPos.y;
-        Debug.Log("OffestY" + offestY);
-        if (offestY < -3)
+        float offsetY = mouseUp.y - DownPos.y;
+        Debug.Log("OffestY" + offsetY);
+        if (offsetY < -3)
         {
             return TouchDir.Down;
         }
-        if(offestY > 3)
+        if(offsetY > 3)
         {
             return TouchDir.Up;
         }

@@ -13,14 +13,14 @@ public class FigureItem : MonoBehaviour
 
     public Toggle toggle;
     public int index;
-    private Image iamge;
+    private Image image;
     public LockIcon lock_icon;
     private bool isSelected;
     public FigureType type;
 
     public Image GetImage
     {
-        get { return iamge; }
+        get { return image; }
     }
 
     /// <summary>
@@ -34,7 +34,7 @@ public class FigureItem : MonoBehaviour
     void Start()
     {
         isSelected = toggle.isOn;
-        iamge = GetComponent<Image>();
+        image = GetComponent<Image>();
         // A locked item skips Selected entirely: no sound, scale or decoration change, even though
         // the toggle itself still flips.
         toggle.onValueChanged.AddListener((bool isOn) => {

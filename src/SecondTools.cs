@@ -34,12 +34,12 @@ public class SecondTools : MonoBehaviour
     }
 
     //隐藏二级框
-    public void hideTools(float delay, bool isDestory = true)
+    public void hideTools(float delay, bool isDestroy = true)
     {
         rectransform.DOAnchorPosX(-1000, 1f).SetDelay(delay).OnComplete(delegate {
-            // With isDestory, only the first child is removed, and only when there are children.
+            // With isDestroy, only the first child is removed, and only when there are children.
             // Otherwise every child is just hidden and kept for ShowSecondTool.
-            if (transform.childCount > 0 && isDestory) {
+            if (transform.childCount > 0 && isDestroy) {
                 DestroyImmediate(transform.GetChild(0).gameObject);
             } else {
 

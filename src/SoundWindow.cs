@@ -29,7 +29,7 @@ public class SoundWindow : PopWindow
     private int count;
     public Sprite oN;
     FingerTool finger;
-    int figureIdnex;
+    int figureIndex;
     bool swithDone;
     bool leftDone;
     bool bottomDone;
@@ -44,7 +44,7 @@ public class SoundWindow : PopWindow
         green2.SetActive(false);
         on.SetActive(false);
         count = 0;
-        figureIdnex = 0;
+        figureIndex = 0;
         swithDone = false;
         leftDone = false;
         rightDone = false;

@@ -193,9 +193,9 @@ public class UIController : MonoBehaviour {
         {
             AudioManager.Instance.PlaySoundEffect("Sound/UI/magicfinish", 1, 0.5f);
             AudioManager.Instance.PlaySoundEffect("Sound/UI/heart", 1, 0.5f);
-            GameObject finsh = GameObject.Instantiate(Resources.Load<GameObject>("Particle/particles_finishlevel"));
-			finsh.transform.SetParent(GameObject.Find("/Canvas").transform, false);
-			finsh.name = "particles_finishlevel";
+            GameObject finish = GameObject.Instantiate(Resources.Load<GameObject>("Particle/particles_finishlevel"));
+			finish.transform.SetParent(GameObject.Find("/Canvas").transform, false);
+			finish.name = "particles_finishlevel";
         }
 	}
 
