@@ -40,15 +40,22 @@ public class AudioManager : MonoBehaviour
     /// </summary>
     public void PlaySoundEffect(string path, float volume = 1f, float delay = 0f)
     {
+        AudioSource source = sourceFor(effects, path);
+        source.volume = Mathf.Min(volume, 1f);
+        source.PlayDelayed(delay);
+    }
+
+    // The path's own source, made with its clip on first use.
+    AudioSource sourceFor(Dictionary<string, AudioSource> sources, string path)
+    {
         AudioSource source;
-        if (!effects.TryGetValue(path, out source))
+        if (!sources.TryGetValue(path, out source))
         {
             source = gameObject.AddComponent<AudioSource>();
             source.clip = Resources.Load<AudioClip>(path);
-            effects[path] = source;
+            sources[path] = source;
         }
-        source.volume = Mathf.Min(volume, 1f);
-        source.PlayDelayed(delay);
+        return source;
     }
 
     public void StopSoundEffect(string path)
@@ -66,19 +73,10 @@ public class AudioManager : MonoBehaviour
     /// </summary>
     public void PlayMusic(string path, float volume = 1f, bool loop = true, bool dontDestroy = false)
     {
-        AudioSource source;
-        if (musics.TryGetValue(path, out source))
+        AudioSource source = sourceFor(musics, path);
+        if (source.isPlaying)
         {
-            if (source.isPlaying)
-            {
-                return;
-            }
-        }
-        else
-        {
-            source = gameObject.AddComponent<AudioSource>();
-            source.clip = Resources.Load<AudioClip>(path);
-            musics[path] = source;
+            return;
         }
         source.volume = Mathf.Min(volume, 1f);
         source.loop = loop;

@@ -161,18 +161,19 @@ public class CollisionTriggerTool : BaseTool
 
     public virtual void showIndicators()
     {
-        foreach (GameObject indicator in indicators) {
-            if (indicator) {
-                indicator.SetActive(true);
-            }
-        }
+        setIndicators(true);
     }
 
     public void removeIndicators()
     {
+        setIndicators(false);
+    }
+
+    void setIndicators(bool state)
+    {
         foreach (GameObject indicator in indicators) {
             if (indicator) {
-                indicator.SetActive(false);
+                indicator.SetActive(state);
             }
         }
     }

@@ -32,7 +32,7 @@ public class UGUIDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
         set {
             m_canDrag = value;
             if (!value) {
-                cancelDrag();
+                endDrag();
             }
         }
     }
@@ -84,10 +84,8 @@ public class UGUIDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
         if (!m_isDragging) {
             return;
         }
-        m_isDragging = false;
-        if (OnEndDragAction != null) {
-            OnEndDragAction(this, eventData);
-        }
+        m_eventData = eventData;
+        endDrag();
         if (releaseAutoBack) {
             BackPosition();
         }
@@ -99,7 +97,7 @@ public class UGUIDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
     /// </summary>
     public void BackPosition()
     {
-        cancelDrag();
+        endDrag();
         m_canDrag = false;
         transform.DOKill();
         transform.DOLocalMove(m_startPos, BACK_TIME).OnComplete(() => {
@@ -110,8 +108,8 @@ public class UGUIDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
         });
     }
 
-    // Ends a drag without a release: the tool gets its end event, but nothing tweens back.
-    void cancelDrag()
+    // Ends the drag in progress, if any, with its end event; nothing tweens back here.
+    void endDrag()
     {
         if (!m_isDragging) {
             return;
@@ -124,6 +122,6 @@ public class UGUIDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
 
     void OnDisable()
     {
-        cancelDrag();
+        endDrag();
     }
 }
